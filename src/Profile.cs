@@ -108,7 +108,7 @@ public class Profile : GameSave
 		coins = Data.DataTable.Inst.InitCoinCount;
 		xp = 0;
 
-        has_noAds = true;
+        has_noAds = false;
 		mute_sound = false;
 		mute_music = false;
 		rate_done = false;
@@ -136,9 +136,9 @@ public class Profile : GameSave
 		watchAd_lastDay = 0;
 		watchAd_count = 0;
 
-        startKit_anyPurchased = true;
+        startKit_anyPurchased = false;
 		startKit_triggerTime = DateTime.MinValue;
-		startKitPurchased = true;
+		startKitPurchased = false;
 
 		butterfly_word = string.Empty;
 		butterfly_status = string.Empty;
@@ -154,7 +154,7 @@ public class Profile : GameSave
 		
 		last_AdsTime = DateTime.MinValue;
 		
-		HasPurchased = true;
+		HasPurchased = false;
 		HasNotice = true;
 		UserPhoto = 0;
 		LevelSpentTime = 0;
