@@ -1,7 +1,9 @@
 // The example: loads the game's scene and does the engine's part and no more. It runs frames,
 // turns each typed command into the pointer events, key presses or button clicks a player makes,
 // and prints the screen. Commands: cell numbers of one swipe (e.g. 0 1 4), hint, reset, next,
-// buy N (the shop's item N), buy (the starter kit's button), restore, cheat, quit.
+// buy N (the shop's item N), buy (the starter kit's button), restore, cheat, quit. The store's
+// buttons can be clicked at any time, since a player who has bought nothing is offered the
+// starter kit instead of the shop.
 // An optional argument names the save file.
 using System;
 using System.IO;
@@ -39,11 +41,11 @@ while ((line = Console.ReadLine()) != null)
         grid.Reset();
     else if (words[0] == "next" && Shown(complete))
         complete.OnClickContinue();
-    else if (words[0] == "buy" && words.Length == 1 && Shown(kit))
+    else if (words[0] == "buy" && words.Length == 1)
         kit.OnClickBuy();
-    else if (words[0] == "buy" && words.Length == 2 && Shown(shop) && int.TryParse(words[1], out int item) && item >= 0 && item < LanguageSetting.Inst.TotalShopItem.Length)
+    else if (words[0] == "buy" && words.Length == 2 && int.TryParse(words[1], out int item) && item >= 0 && item < LanguageSetting.Inst.TotalShopItem.Length)
         shop.OnClickItem(item);
-    else if (words[0] == "restore" && Shown(shop))
+    else if (words[0] == "restore")
         shop.OnClickRestore();
     else
     {

@@ -7,14 +7,18 @@ using System.Text;
 /// </summary>
 public class PopupShop : PanelBase
 {
-	/// <summary>True once the shop has been set up, the first time it opens.</summary>
+	/// <summary>True once the shop has been set up, as the scene loads.</summary>
 	public static bool IsInit;
 
 	public Text txt_items;
 
-	void Start()
+	void Awake()
 	{
 		IsInit = true;
+	}
+
+	void Start()
+	{
 		RefreshState();
 	}
 

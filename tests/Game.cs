@@ -15,7 +15,6 @@ static class Game
     public static OverallScript Start()
     {
         PlayerPrefs.file = null;
-        PopupShop.IsInit = false;
         Application.isEditor = false;
         DataTable.Inst = new DataTable();
         var game = MainScene.Load();

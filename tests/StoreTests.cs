@@ -24,9 +24,7 @@ public class StoreTests
         game.iapManager.Purchase(Item(ShopItemType.COIN).shopId);
         Assert.Equal(LanguageSetting.Inst.TryAgainLater, info.text);
 
-        game.uis.ShowPopup(UIPopup.SHOP);
         Engine.Step();
-        Assert.True(PopupShop.IsInit);
         ((PopupShop)game.uis.popups[1]).OnClickItem(0);
         Engine.Step();
         Assert.Equal(LanguageSetting.Inst.PurchaseFailed + "\n" + LanguageSetting.Inst.TranslatePurchaseFailureReason(PurchaseFailureReason.PaymentDeclined), info.text);
@@ -43,7 +41,6 @@ public class StoreTests
     public void EveryShopItemButSeeAdsIsAProductOfTheStore()
     {
         var game = Game.Start();
-        game.uis.ShowPopup(UIPopup.SHOP);
         Engine.Step();
         string declined = LanguageSetting.Inst.TranslatePurchaseFailureReason(PurchaseFailureReason.PaymentDeclined);
 
