@@ -1,23 +1,55 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class StartTests
 {
-    [Fact]
-    public void TheStartOpensTodaysDailyLevel()
+    /// <summary>Runs the example with the commands typed in; gives what it printed.</summary>
+    static string RunExample(string save, string commands)
     {
-        var game = Game.Start();
-        var grid = game.gridGame;
-        var level = StaticData.self.daily_levels[(Profile.GetDay(game.today) * 3) % StaticData.self.daily_levels.Count];
+        var oldIn = Console.In;
+        var oldOut = Console.Out;
+        var screen = new StringWriter();
+        Console.SetIn(new StringReader(commands));
+        Console.SetOut(screen);
+        try
+        {
+            Assembly.Load("Example").EntryPoint.Invoke(null, new object[] { new[] { save } });
+        }
+        finally
+        {
+            Console.SetIn(oldIn);
+            Console.SetOut(oldOut);
+        }
+        return screen.ToString();
+    }
 
-        Assert.True(grid.gameObject.activeSelf);
-        Assert.Equal(game.today.ToString("MMM") + " " + game.today.Day + " - 1", grid.txt_level.text);
-        Assert.Equal(level.hint, grid.txt_hint.text);
-        Assert.Equal(level.answers.Count, grid.answerGroup.answer_rows.Count);
-        Assert.Equal(level.letters.Length, grid.letter_container.childCount);
-        Assert.Equal(Data.DataTable.Inst.InitCoinCount.ToString(), game.txt_coins.text);
-        Assert.Equal(game.today, game.profile.inday_date);
+    [Fact]
+    public void TheExampleOpensTodaysDailyLevelAndItsSaveCarriesOver()
+    {
+        Game.Start();
+        string save = Path.GetTempFileName();
+        File.Delete(save);
+        try
+        {
+            string first = RunExample(save, "hint\nquit\n");
+            var today = OverallScript.self.today;
+            var level = StaticData.self.daily_levels[(Profile.GetDay(today) * 3) % StaticData.self.daily_levels.Count];
+            string start = first.Substring(0, first.IndexOf("\n\n"));
+            Assert.Contains("Coins: 200\nLevel: " + today.ToString("MMM") + " " + today.Day + " - 1\nHint: " + level.hint + "\n", start);
+            Assert.Equal(level.answers.Count, start.Split("Answer: ").Length - 1);
+            Assert.Contains("Coins: 175", first);
+
+            string second = RunExample(save, "quit\n");
+            Assert.StartsWith("Coins: 175\n", second);
+        }
+        finally
+        {
+            File.Delete(save);
+        }
     }
 
     [Fact]
