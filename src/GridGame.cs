@@ -281,7 +281,7 @@ public class GridGame : PanelBase, IPointerDownHandler, IPointerUpHandler, IDrag
 					bool okx = Mathf.Abs(x_last - x_now) <= 1;
 					bool oky = Mathf.Abs(y_last - y_now) <= 1;
 
-					if (okx && oky)
+					if (lastInd < 0 || okx && oky)
                     {
 						XLogger.Log(" Drag i : " + i + " , lastInd " + lastInd);
 

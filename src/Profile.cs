@@ -369,7 +369,7 @@ public class Profile : GameSave
 
 	/// <summary>
 	/// NewGame runs first so that both load paths start from defaults. If the legacy blob migrates
-	/// successfully (0), its key is deleted so migration never runs twice, and a save is queued.
+	/// successfully (0), its key is deleted so migration never runs twice, and the new-format save is written.
 	/// Any other result, including a partly read blob, falls back to the key-based format.
 	/// </summary>
 	public void TryLoadGame_Merge()
@@ -385,8 +385,8 @@ public class Profile : GameSave
 			// Builds the same key as LoadGame_OLD ("WORD*5").
 			string saveKey = savePrefix + "*" + saveVersion;
 			PlayerPrefs.DeleteKey(saveKey);
-			// SaveGame only queues the write; it happens after Update has been called five times.
-			SaveGame();
+			// Written at once, not queued: the legacy key is already gone.
+			SaveGameNew();
 		}
 		else
 		{

@@ -78,6 +78,10 @@ public class ProfileTests
         Assert.Empty(pf.suspen_hints);
         Assert.Equal(StaticData.self.TryGetLevel(0, 1, 1).globalInd, pf.suspen_globalId);
         Assert.False(PlayerPrefs.HasKey("WORD*5"));
+        // Quit before any Update: the migrated save is already written.
+        var next = new Profile();
+        next.TryLoadGame_Merge();
+        Assert.Equal(321, next.coins);
 
         SaveLegacy(0, 1, 9);
         pf.TryLoadGame_Merge();
