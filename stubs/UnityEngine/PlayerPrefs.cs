@@ -29,7 +29,6 @@ namespace UnityEngine
         public static string GetString(string key) { return HasKey(key) ? values[key] : string.Empty; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
 
         public static void Save()
         {
