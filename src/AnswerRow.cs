@@ -25,7 +25,7 @@ public class AnswerRow : MonoBehaviour
 		SetHint(hint_num + 1);
 	}
 
-	public bool isAllHintted()
+	public bool isAllHinted()
 	{
 		return hint_num >= answer.Length;
 	}

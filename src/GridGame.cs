@@ -162,8 +162,7 @@ public class GridGame : PanelBase, IPointerDownHandler, IPointerUpHandler, IDrag
 			lt.letter = sd_dailylevel.letters[i];
 			letters.Add(lt);
 
-			Text t = lt.text;
-			t.text = sd_dailylevel.letters[i].ToString();
+			lt.text.text = sd_dailylevel.letters[i].ToString();
 
 			if (sd_dailylevel.letters[i] == '0')
             {
@@ -200,7 +199,7 @@ public class GridGame : PanelBase, IPointerDownHandler, IPointerUpHandler, IDrag
 			return;
         }
 
-		float dissq = letterScale * letterScale * 40 * 40;
+		float dissq = letterScale * letterScale * LETTER_TOUCH_DIS * LETTER_TOUCH_DIS;
 		for (int i = 0; i < letters.Count; i++)
 		{
 			if (!letters[i].gameObject.activeSelf ) { continue; }
@@ -238,7 +237,7 @@ public class GridGame : PanelBase, IPointerDownHandler, IPointerUpHandler, IDrag
 			return;
 		}
 
-		float dissq = letterScale * letterScale * 40 * 40;
+		float dissq = letterScale * letterScale * LETTER_TOUCH_DIS * LETTER_TOUCH_DIS;
 		int lastInd = -1;
 		if (drag_session_inds.Count > 0)
 			lastInd = drag_session_inds[drag_session_inds.Count - 1];
@@ -407,7 +406,6 @@ public class GridGame : PanelBase, IPointerDownHandler, IPointerUpHandler, IDrag
 				// Check Correct
 				answer_rows[ind].SetComplete(true);
 				ans_correctness[ind] = true;
-				var total = sd_dailylevel.answers[ind].Length;
 				corrected_count++;
 
 				// check level complete
@@ -547,17 +545,17 @@ public class GridGame : PanelBase, IPointerDownHandler, IPointerUpHandler, IDrag
     {
 		OverallScript.self.profile.HintUsed++;
 		OverallScript.self.profile.SaveGame();
-		NormalHInt();
+		NormalHint();
 
 		AnalyticManager.self.level_hint_count++;
 	}
 
 
-	public void NormalHInt()
+	public void NormalHint()
     {
 
 		AnswerRow row = null;
-		int minho = 1000;
+		int minHintNum = 1000;
 		for (int i = 0; i < answer_rows.Count; i++)
 		{
 			AnswerRow tmprow = answer_rows[i];
@@ -566,13 +564,13 @@ public class GridGame : PanelBase, IPointerDownHandler, IPointerUpHandler, IDrag
 			if (tmprow.completed) { continue; }
 
 			// skip full hinted
-			if (tmprow.isAllHintted()) { continue; }
+			if (tmprow.isAllHinted()) { continue; }
 
-			if (tmprow.hint_num < minho)
+			if (tmprow.hint_num < minHintNum)
 			{
 				row = tmprow;
-				minho = tmprow.hint_num;
-				if (minho == 0) { break; }
+				minHintNum = tmprow.hint_num;
+				if (minHintNum == 0) { break; }
 			}
 		}
 
@@ -590,7 +588,7 @@ public class GridGame : PanelBase, IPointerDownHandler, IPointerUpHandler, IDrag
 		StringBuilder sb = new StringBuilder(drag_session_inds.Count);
 		for (int i = 0; i < drag_session_inds.Count; i++)
 		{
-			sb.Append(letters[drag_session_inds[i]].GetComponent<Letter>().letter);
+			sb.Append(letters[drag_session_inds[i]].letter);
 		}
 		return sb.ToString();
 	}
