@@ -402,7 +402,7 @@ public class Profile : GameSave
 	/// </summary>
 	int LoadGame_OLD()
 	{
-	    string saveKey = "WORD*" + saveVersion;
+	    string saveKey = savePrefix + "*" + saveVersion;
 		if (PlayerPrefs.HasKey(saveKey) == false)
 		{
 			return -1;
@@ -459,7 +459,7 @@ public class Profile : GameSave
 		
 		// The hints string is read only to advance the stream; the hints list is cleared and not
 		// filled from it.
-		string n_hints = reader.ReadString();
+		reader.ReadString();
 		
 		if (reader.hasError)
 			return -3;		
@@ -486,16 +486,11 @@ public class Profile : GameSave
 	}
 
 	/// <summary>
-	/// Whole days since DateTime ticks zero: 3600 * 24 * 10,000,000 ticks per day equals
-	/// 864,000,000,000.
+	/// Whole days since DateTime ticks zero.
 	/// </summary>
 	public static int GetDay(DateTime dat)
     {
-		long br = 3600;
-		br *= 24;
-		br *= 10000000;		
-
-		return((int)(dat.Ticks / br));
+		return (int)(dat.Ticks / TimeSpan.TicksPerDay);
 	}
 
     /// <summary>
@@ -518,10 +513,10 @@ public class Profile : GameSave
 
 
     private int saveCount;
-    private const int SAVE_COUNT_MXA = 5;
+    private const int SAVE_COUNT_MAX = 5;
 
     public void SaveGame()
     {
-        this.saveCount = SAVE_COUNT_MXA;
+        this.saveCount = SAVE_COUNT_MAX;
     }
 }
