@@ -58,7 +58,7 @@ public class SFXManager : Singleton<SFXManager>
     public static int SID24_gingerEat = 18;
     public static int SID25_gingerHop = 19;
     public static int SID26_gingerCatch = 20;
-    public static int SID30_hinddenWord = 21;
+    public static int SID30_hiddenWord = 21;
     public static int SID31_pvp_win = 22;
     public static int SID32_pvp_lose = 23;
     public static int SID33_pvp_nearlyend = 24;

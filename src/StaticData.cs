@@ -327,10 +327,10 @@ public class StaticData : XScriptableObject
     public string GetCharacterTitle()
     {
         int resultPickInd = 0;
-        int resultpckInd = 0;
+        int resultPackInd = 0;
         int resultLevel = 0;
         Profile pf = OverallScript.self.profile;
-        bool hasNext = MainGame.GetNextLevel(pf.comp_picker, pf.comp_pack, pf.comp_level, out resultPickInd, out resultpckInd, out resultLevel);
+        MainGame.GetNextLevel(pf.comp_picker, pf.comp_pack, pf.comp_level, out resultPickInd, out resultPackInd, out resultLevel);
         SD_Picker sp = StaticData.self.TryGetPicker(resultPickInd);
         if (sp != null)
             return sp.name;
@@ -388,14 +388,11 @@ public class StaticData : XScriptableObject
     {
 		// Throws if no PvP levels were loaded.
 		int index = Random.Range(0, PVPLevels.Count);
-        SD_Level sd_level = PVPLevels[index];
-
-        return sd_level;
+        return PVPLevels[index];
     }
 
     public void ParseExtraWord()
     {
-		int count = 0;
         TextAsset asset = Data.DataTable.Inst.ExtraWord;
         if (asset != null)
         {
@@ -415,8 +412,6 @@ public class StaticData : XScriptableObject
                 if (w.Length > 1)
                 {
                     this.extra_words.Add(w, false);
-
-					count ++;
                     
                     // Words are grouped by their first letter for lookup.
                     char w1 = w[0];
